@@ -11,7 +11,6 @@ using UnityEngine.SceneManagement;
 using FlappyColors.Runtime.Data;
 using FlappyColors.Runtime.Utilities;
 using HyperCasual.Core.Data;
-using HyperCasual.Core.Enums;
 using HyperCasual.Core.Extensions.EntityExtensions;
 using Event = HyperCasual.Core.Data.Event;
 

@@ -1,0 +1,21 @@
+using HyperCasual.Core.Data;
+using UnityEngine;
+
+namespace FlappyColors.Runtime.Components.UIComponents;
+
+public class OfferPanel : MonoBehaviour
+{
+    Promise<bool> answer;
+
+    public Promise<bool> Show()
+    {
+        gameObject.SetActive(true);
+        return answer = new Promise<bool>();
+    }
+
+    public void Answer(bool yes)
+    {
+        gameObject.SetActive(false);
+        answer.Resolve(yes);
+    }
+}

@@ -1,0 +1,3 @@
+namespace FlappyColors.Runtime.Enums;
+
+public enum ServiceState { Running, Paused }
