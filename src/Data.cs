@@ -13,7 +13,7 @@ public class SkinsData
 {
     public static SkinsData Instance { get; set; }
 
-    public List<Skin> Skins = new List<Skin>
+    public List<Skin> Skins = new()
     {
         new Skin("Bird", null, 0) { Unlocked = true },
         new Skin("GhostBird", "death_count", 1),
@@ -28,7 +28,7 @@ public class ColorMap
 {
     public static ColorMap Instance { get; set; }
 
-    public List<Color> Colors = new List<Color>
+    public List<Color> Colors = new()
     {
         new Color(0.9f, 0.2f, 0.2f, 1f), new Color(0.2f, 0.8f, 0.3f, 1f), new Color(0.2f, 0.4f, 0.9f, 1f), new Color(0.9f, 0.8f, 0.1f, 1f)
     };

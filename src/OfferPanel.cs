@@ -10,7 +10,7 @@ public class OfferPanel : MonoBehaviour
     public Promise<bool> Show()
     {
         gameObject.SetActive(true);
-        return answer = new Promise<bool>();
+        return answer = new();
     }
 
     public void Answer(bool yes)

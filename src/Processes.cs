@@ -30,7 +30,7 @@ public static class ReviveService
 
     public static Promise<bool> Perform()
     {
-        Promise<bool> answer = new Promise<bool>();
+        Promise<bool> answer = new();
         if (used)
         {
             answer.Resolve(false);

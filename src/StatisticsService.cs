@@ -4,8 +4,8 @@ namespace HyperCasual;
 
 public static class StatisticsService
 {
-    static readonly Dictionary<string, int> run = new Dictionary<string, int>();
-    static readonly Dictionary<string, int> totals = new Dictionary<string, int>();
+    static readonly Dictionary<string, int> run = new();
+    static readonly Dictionary<string, int> totals = new();
 
     public static void StartRun() => run.Clear();
 

@@ -55,7 +55,7 @@ public class GameTests
     {
         Assert.Contains(first, Play($"frames; {answer}; frames 3; tap; hit; frames"));
         Assert.Contains(second, Play("hit; frames", false));
-        Assert.True(second == "alive" || ReviveService.RevivePanel.gameObject.activeSelf);
+        Assert.True(second == "alive" || ReviveService.RevivePanel.gameObject.activeSelf && !Bird.Instance.gameObject.activeSelf);
     }
 
     [Fact]
