@@ -30,11 +30,11 @@ public static class ReviveService
 
     public static Promise<bool> Perform()
     {
-        Promise<bool> answer = new();
         if (used)
         {
-            answer.Resolve(false);
-            return answer;
+            Promise<bool> refused = new();
+            refused.Resolve(false);
+            return refused;
         }
         used = true;
         RevivePanel ??= new GameObject("RevivePanel").AddComponent<OfferPanel>();
