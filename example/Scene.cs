@@ -56,7 +56,6 @@ public static class Scene
 
     static T Add<T>(Transform parent, float x = 0f) where T : Component, new() => Make(typeof(T).Name, parent, x).AddComponent<T>();
 
-    // A root is made inactive.
     static GameObject Make(string name, Transform parent, float x = 0f)
     {
         GameObject go = new GameObject(name);

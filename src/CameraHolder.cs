@@ -19,7 +19,11 @@ public class CameraHolder : MonoBehaviour
 
     public void ToggleFollow(bool follow) => this.follow = follow;
 
-    public void Reset() => transform.position = startPosition;
+    public void Reset()
+    {
+        // The editor sends Reset before Awake.
+        if (Instance == this) { transform.position = startPosition; }
+    }
 
     public void Reset(Vector3 position) => transform.position = new Vector3(position.x, startPosition.y, startPosition.z);
 

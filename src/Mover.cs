@@ -51,6 +51,8 @@ public class Mover : SegmentElement
 
     public override void Reset()
     {
+        // The editor sends Reset before Awake.
+        if (timer == null) { return; }
         // Each reset randomizes the base position within the StartPosMod range on every axis.
         CurrentStartPos = StartPos + new Vector3(Utils.RandomMod(StartPosMod.x), Utils.RandomMod(StartPosMod.y), Utils.RandomMod(StartPosMod.z));
         SetPosition(0f);

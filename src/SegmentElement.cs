@@ -14,9 +14,11 @@ public class SegmentElement : MonoBehaviour
 	Rigidbody2D rb;
 	Quaternion origQuatRotation;
 	Segment segment;
+	bool awake;
 
 	void Awake()
 	{
+		awake = true;
 		origPos = transform.localPosition;
 		origQuatRotation = transform.rotation;
 		rb = GetComponent<Rigidbody2D>();
@@ -37,6 +39,11 @@ public class SegmentElement : MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
+		// The editor sends Reset before Awake.
+		if(!awake)
+		{
+			return;
+		}
 		if(!gameObject.activeSelf)
 		{
 			gameObject.SetActive(true);

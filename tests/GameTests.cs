@@ -14,7 +14,6 @@ public class GameTests
 {
     const string Ready = "frames; no; frames 3";
 
-    // Example commands, separated by semicolons.
     static string Play(string commands, bool newScene = true)
     {
         if (newScene) { Scene.Build(); }

@@ -99,7 +99,6 @@ public class GameObject : Object
     public bool activeSelf { get; private set; } = true;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-    // Marked active before anything wakes.
     public void SetActive(bool value)
     {
         bool was = activeInHierarchy;
@@ -203,7 +202,6 @@ public class MonoBehaviour : Component
     }
 }
 
-// A yielded IEnumerator runs nested at once; anything else waits a frame.
 public class Coroutine(IEnumerator routine)
 {
     readonly Stack<IEnumerator> routines = new([routine]);
@@ -279,7 +277,6 @@ public static class Engine
         if (b.gameObject.activeInHierarchy) { Send(b, message); }
     });
 
-    // The most derived declaration, private ones included.
     internal static void Send(MonoBehaviour target, string message, params object[] args)
     {
         MethodInfo method = null;
