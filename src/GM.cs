@@ -171,9 +171,7 @@ public class GM : MonoBehaviour
     /// </summary>
     void LoadPlayer(Vector3 start_position)
     {
-        string source = "Players/{0}";
-        string item = SkinsData.Instance.GetCurrentSkinResourcePath();
-        string file = string.Format(source, item);
+        string file = string.Format("Players/{0}", SkinsData.Instance.GetCurrentSkinResourcePath());
         GameObject player_prefab = Resources.Load<GameObject>(file);
         GameObject bird_object = Instantiate(player_prefab, start_position, Quaternion.identity);
         bird_object.SetActive(true);

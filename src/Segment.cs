@@ -27,10 +27,10 @@ public class Segment : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        elementList = GetComponentsInChildren<SegmentElement>().ToList<SegmentElement>();
-        colorElementList = GetComponentsInChildren<ColorElement>().ToList<ColorElement>();
-        moverList = GetComponentsInChildren<Mover>().ToList<Mover>();
-        spawnerList = GetComponentsInChildren<Spawner>().ToList<Spawner>();
+        elementList = GetComponentsInChildren<SegmentElement>().ToList();
+        colorElementList = GetComponentsInChildren<ColorElement>().ToList();
+        moverList = GetComponentsInChildren<Mover>().ToList();
+        spawnerList = GetComponentsInChildren<Spawner>().ToList();
         // The markers get owner components so triggers on them can find this segment.
         End.gameObject.AddComponent<SegmentEnd>().Owner = this;
         Start.gameObject.AddComponent<SegmentStart>().Owner = this;
@@ -87,7 +87,6 @@ public class Segment : MonoBehaviour
     {
         // Strips clone and duplicate suffixes so the reported segment name matches the prefab
         // name.
-        string s = name.Replace("(1)", string.Empty).Replace("(Clone)", string.Empty).Replace("( 1 )", string.Empty).Trim();
-        return s;
+        return name.Replace("(1)", string.Empty).Replace("(Clone)", string.Empty).Replace("( 1 )", string.Empty).Trim();
     }
 }
