@@ -4,7 +4,7 @@ public class Event(object sender)
 {
     System.EventHandler handlers;
 
-    public void Call(System.EventHandler handler) => handlers += handler;
+    public void Subscribe(System.EventHandler handler) => handlers += handler;
 
     public void Invoke() => handlers?.Invoke(sender, System.EventArgs.Empty);
 }

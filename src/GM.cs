@@ -63,7 +63,7 @@ public class GM : MonoBehaviour
     {
         // Subscribing here rather than in Awake guarantees GameOver already exists when the
         // handler is attached.
-        GameOver.Call(HandleGameOver);
+        GameOver.Subscribe(HandleGameOver);
         StartCoroutine(InitializeLevel());
     }
 
